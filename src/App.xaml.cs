@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace FleetLauncher
+{
+	public partial class App : Application
+	{
+	}
+}
