@@ -237,8 +237,7 @@ namespace FleetLauncher
 						for (int i = 0; i < lines.Length; i++)
 						{
 							var key = getCfgKey(lines[i]);
-							// A line without exactly one '=' (blank, or a=b=c) has key "" and is
-							// copied unchanged.
+							// A line without '=' (blank) has key "" and is copied unchanged.
 							if (!key.Equals("LoginName") && !key.Equals("Password") && !key.Equals("Server"))
 								contents += lines[i].Replace("\r", "") + "\r\n";
 						}
@@ -316,15 +315,15 @@ namespace FleetLauncher
 
 		private string getCfgValue(string entry)
 		{
-			var line = entry.Split('=');
-			// A value that itself contains '=' reads as "", e.g. Password=a=b.
+			// Only the first '=' splits, so a value may itself contain '=', e.g. Password=a=b.
+			var line = entry.Split(new[] { '=' }, 2);
 			if (line.Length == 2)
 				return line[1].Trim().Replace("\r", "");
 			return "";
 		}
 		private string getCfgKey(string entry)
 		{
-			var line = entry.Split('=');
+			var line = entry.Split(new[] { '=' }, 2);
 			if (line.Length == 2)
 				return line[0].Trim();
 			return "";
