@@ -163,6 +163,7 @@ namespace FleetLauncher
 				// from exiting.
 				var output = p.StandardOutput.ReadToEnd();
 				p.WaitForExit();
+				p.Dispose();
 				pendingAdb = false;
 				return output;
 			}
@@ -287,14 +288,15 @@ namespace FleetLauncher
 			// -r replaces the helper app if it is already installed.
 			string result = LaunchADB("install -r \"" + path + "\"");
 			string command = "shell am start -n com.steinwurf.adbjoinwifi/.MainActivity -e ssid " + QuoteShellArg(SSIDTxt.Text);
-			string encrypt = EncryptionCombo.SelectedValue.ToString();
+			// Nothing is selected on the first run, which is taken as NONE.
+			string encrypt = EncryptionCombo.SelectedValue?.ToString() ?? "NONE";
 			// With NONE, no password arguments are passed.
 			if (!encrypt.Equals("NONE"))
 				command += "  -e password_type " + encrypt + " -e password " + QuoteShellArg(WiFiPasswordTxt.Text);
 			result = LaunchADB(command);
 
 			Settings.Default.SSID = SSIDTxt.Text;
-			Settings.Default.EncryptionType = EncryptionCombo.SelectedValue.ToString();
+			Settings.Default.EncryptionType = encrypt;
 			Settings.Default.WiFiPassword = WiFiPasswordTxt.Text;
 			Settings.Default.Save();
 
