@@ -286,14 +286,14 @@ namespace FleetLauncher
 			Status = "";
 			string path = Path.Combine(PlatformDirectory, "wifilauncher.apk");
 			// -r replaces the helper app if it is already installed.
-			string result = LaunchADB("install -r \"" + path + "\"");
+			LaunchADB("install -r \"" + path + "\"");
 			string command = "shell am start -n com.steinwurf.adbjoinwifi/.MainActivity -e ssid " + QuoteShellArg(SSIDTxt.Text);
 			// Nothing is selected on the first run, which is taken as NONE.
 			string encrypt = EncryptionCombo.SelectedValue?.ToString() ?? "NONE";
 			// With NONE, no password arguments are passed.
 			if (!encrypt.Equals("NONE"))
 				command += "  -e password_type " + encrypt + " -e password " + QuoteShellArg(WiFiPasswordTxt.Text);
-			result = LaunchADB(command);
+			LaunchADB(command);
 
 			Settings.Default.SSID = SSIDTxt.Text;
 			Settings.Default.EncryptionType = encrypt;
