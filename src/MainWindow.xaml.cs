@@ -127,18 +127,18 @@ namespace FleetLauncher
 				return;
 			Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
 			{
-				string adb = LaunchADB("devices -l");
-				string[] result1 = adb.Split('\r');
+				string output = LaunchADB("devices -l");
+				string[] lines = output.Split('\r');
 				string sn = "";
 				string name = Properties.Resources.NO_DEVICE_DETECTED;
-				if (result1.Length > 1)
+				if (lines.Length > 1)
 				{
-					string[] result2 = result1[1].Split(' ');
-					sn = result2[0].Trim();
-					for (int i = 0; i < result2.Length; i++)
+					string[] fields = lines[1].Split(' ');
+					sn = fields[0].Trim();
+					for (int i = 0; i < fields.Length; i++)
 					{
-						if (result2[i].Contains("model:"))
-							name = result2[i].Substring(6);
+						if (fields[i].Contains("model:"))
+							name = fields[i].Substring(6);
 					}
 				}
 				DeviceSN = sn;
