@@ -318,16 +318,16 @@ namespace FleetLauncher
 		private string getCfgValue(string entry)
 		{
 			// Only the first '=' splits, so a value may itself contain '=', e.g. Password=a=b.
-			var line = entry.Split(new[] { '=' }, 2);
-			if (line.Length == 2)
-				return line[1].Trim().Replace("\r", "");
+			var parts = entry.Split(new[] { '=' }, 2);
+			if (parts.Length == 2)
+				return parts[1].Trim().Replace("\r", "");
 			return "";
 		}
 		private string getCfgKey(string entry)
 		{
-			var line = entry.Split(new[] { '=' }, 2);
-			if (line.Length == 2)
-				return line[0].Trim();
+			var parts = entry.Split(new[] { '=' }, 2);
+			if (parts.Length == 2)
+				return parts[0].Trim();
 			return "";
 		}
 
